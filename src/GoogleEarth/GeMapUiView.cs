@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using TorteDex.Maths.Kinematics;
+using TorteDex.Maths.LinearAlgebra;
+using TorteDex.Maths.Navigation;
+using System.Runtime.InteropServices;
+using GEPlugin;
+
+namespace TorteDex.Gis.GoogleEarth
+{
+    /// <summary>
+    /// To access COM hosted libraries with C#, any items accessed from
+    /// the web browser have to be able to be accessed from the COM. This
+    /// attribute lets the web browser call this class, allowing the
+    /// Javascript sections to call the C# code.
+    /// </summary>
+    [ComVisible(true)]
+    public partial class GeMapUiView : UserControl
+    {
+        /// <summary>
+        /// Turns the script's asynchronous model-loaded callback into a blocking return value for
+        /// LoadModel.
+        /// </summary>
+        private readonly AutoResetEvent _waitForScriptToFinish = new AutoResetEvent(false);
+        private object _scriptAsyncReturnObjectId;
+        private readonly Action _googleEarthLoadedCallback;
+        private readonly List<IGeElement> _geElements = new List<IGeElement>();
+        private bool temp;
+        private IKmlObject obj2;
+
+        public GEPlugin.IGEPlugin GePlugin { get; private set; }
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Indicates if the JavaScript to enable the Google Earth plugin has successfully
+        /// loaded, and the plugin is ready to be accessed from this code.
+        /// </summary>
+        public bool IsMapLoaded { get; private set; }
+
+        public GeMapUiView(Action googleEarthLoadedCallback = null)
+        {
+            _googleEarthLoadedCallback = googleEarthLoadedCallback;
+            InitializeComponent();
+        }
+
+        public void AddModel(IModel model)
+        {
+            GeModel downerizedObject = model as GeModel;
+            if (downerizedObject == null)
+            {
+                throw new ArgumentException("Can only process objects of type GeModel.");
+            }
+
+            // Load this model into the base Google Earth.
+            downerizedObject.LoadIntoGoogleEarth(this, this);
+            // Only models are tracked here; paths are loaded but not kept.
+            _geElements.Add(downerizedObject);
+        }
+
+        public void AddPath(IPath path)
+        {
+            GeBaseElement downerizedObject = path as GeBaseElement;
+            if (downerizedObject == null)
+            {
+                throw new ArgumentException("Can only process objects of type GePath.");
+            }
+
+            // Load this model into the base Google Earth.
+            downerizedObject.LoadIntoGoogleEarth(this, this);
+        }
+
+        public GEViewCoClass GetGeView()
+        {
+            return _webBrowser.Document.InvokeScript("getGoogleEarthView") as GEViewCoClass;
+        }
+
+        public void UpdateModelLocation(object modelObject, double latitude, double longitude, double altitude)
+        {
+            _webBrowser.Document.InvokeScript("updateModelLocation", new object[] { modelObject, latitude, longitude, altitude });
+        }
+
+        public object LoadModel(string modelUrl)
+        {
+            // Blocks until the script calls GeKmlModelLoaded. If that call has to reach this same
+            // thread, the wait never ends.
+            GEPlugin.KmlModelCoClass retValue = InvokeAndWaitForScript("loadModel", new object[] { modelUrl }) as GEPlugin.KmlModelCoClass;
+            return retValue;
+        }
+
+        public void SetModelLocationAndAttitude(object kmlModel, Location location, Attitude orientation)
+        {
+            SetModelLocation(kmlModel, location);
+            SetModelAttitude(kmlModel, orientation);
+        }
+
+        public void SetModelLocation(object kmlModel, Location location)
+        {
+            KmlModelCoClass model = kmlModel as KmlModelCoClass;
+            // Lla is laid out as X for latitude, Y for longitude and Z for altitude.
+            model.getLocation().setLatLngAlt(location.Lla.X, location.Lla.Y, location.Lla.Z);
+        }
+
+        public void SetModelAttitude(object kmlModel, Attitude attitude)
+        {
+            KmlModelCoClass model = kmlModel as KmlModelCoClass;
+            model.getOrientation().set(attitude.AsYpr.YawInDegs, attitude.AsYpr.PitchInDegs, attitude.AsYpr.RollInDegs);
+        }
+
+        /// <summary>
+        /// After this control has loaded, load in the HTML and Javascript to 
+        /// use the Google Earth plugin.
+        /// </summary>
+        private void GeMapLoad(object sender, EventArgs e)
+        {
+            // Must be set before the page loads, so the page's script can call GeInitialized and
+            // the other public callbacks.
+            _webBrowser.ObjectForScripting = this;
+            var assembly = Assembly.GetExecutingAssembly();
+            var streamReader = new StreamReader(
+                assembly.GetManifestResourceStream(
+                    "TorteDex.Gis.GoogleEarth.GePage.htm"));
+            // The page comes from an embedded resource; renaming the file or namespace breaks this
+            // lookup.
+            _webBrowser.DocumentText = streamReader.ReadToEnd();
+        }
+
+        /// <summary>
+        /// Callback when the mouse goes down over the Google Earth view.
+        /// </summary>
+        public void GeMouseDown()
+        {
+        }
+
+        /// <summary>
+        /// Callback when the mouse comes up over the Google Earth view.
+        /// </summary>
+        public void GeMouseUp()
+        {
+        }
+
+        /// <summary>
+        /// Callback called by the Javascript code to let us know that the
+        /// Google Earth plugin is running and ready to be accessed.
+        /// </summary>
+        /// <param name="gePluginInstance">
+        /// A reference to the Google Earth plugin, to call functions on.
+        /// </param>
+        public void GeInitialized(Object gePluginInstance)
+        {
+            // The callback runs synchronously from script, so the owner's setup finishes before
+            // control returns to the page.
+            GePlugin = (GEPlugin.IGEPlugin)gePluginInstance;
+            if (_googleEarthLoadedCallback != null)
+            {
+                _googleEarthLoadedCallback();
+            }
+        }
+
+        // Async calling support
+        public void GeKmlModelLoaded(Object objectId)
+        {
+            _scriptAsyncReturnObjectId = objectId;
+            _waitForScriptToFinish.Set();
+        }
+
+        private object InvokeAndWaitForScript(string function, object[] objects)
+        {
+            // Reset before invoking so an earlier Set cannot release this wait early.
+            _waitForScriptToFinish.Reset();
+            InvokeScript(function, objects);
+            _waitForScriptToFinish.WaitOne();
+            return _scriptAsyncReturnObjectId;
+        }
+
+        private void InvokeScript(string function, object[] objects)
+        {
+            try
+            {
+                _webBrowser.Document.InvokeScript(function, objects);
+            }
+            catch (Exception)
+            {
+                // Bad things happen if you call Javascript code and the
+                // browser object has been disposed of.  For example if you
+                // close the window while this code is stepping through
+                // loading a long list of objects, but not finishing, bad
+                // things happen.
+                throw new AbandonedMutexException();
+            }
+        }
+
+        private void SyncMainCameraOrientation()
+        {
+        }
+
+        /// <summary>
+        /// Checks to make sure Google Earth is ready to be accessed from this class.
+        /// </summary>
+        /// <exception cref="InvalidOperationException">
+        /// Thrown if Google Earth hasn't fully initialized.
+        /// </exception>
+        private void EnsureGoogleEarthIsFullyLoaded()
+        {
+            if (!IsMapLoaded)
+                throw new InvalidOperationException("The base map system has not fully loaded yet.");
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}
