@@ -53,6 +53,7 @@ namespace TorteDex.Gis.GoogleEarth
                     throw new InvalidOperationException();
                 }
                 _location = value;
+                _lookAtRequested = false;
                 _updateInGeNeeded = true;
             }
         }
@@ -67,6 +68,7 @@ namespace TorteDex.Gis.GoogleEarth
                     throw new InvalidOperationException();
                 }
                 _orientation = value;
+                _lookAtRequested = false;
                 _updateInGeNeeded = true;
             }
         }
@@ -78,6 +80,8 @@ namespace TorteDex.Gis.GoogleEarth
         private double _lookAtLongitude;
         private double _altitude;
         private double _range;
+        // Set by LookAtModel and LookAtPath, cleared by Location and Orientation: the later wins.
+        private bool _lookAtRequested;
 
         // Only used when following a model.
         private IModel _referenceModel;
@@ -137,6 +141,7 @@ namespace TorteDex.Gis.GoogleEarth
             _lookAtLongitude = modelLocation.Lla.Y;
             _altitude = modelLocation.Lla.Z;
             _range = 100; // 100m
+            _lookAtRequested = true;
             _updateInGeNeeded = true;
         }
 
@@ -157,6 +162,7 @@ namespace TorteDex.Gis.GoogleEarth
             // Half a great-circle span of the larger extent, plus the maximum altitude. Example:
             // 0.01° gives about π·6378137·0.0001745 ≈ 3.5 km.
             _range = Math.PI * Earth.MeanEquatorialRadiusJgm3 * MConv.DegsToRads(greaterVal) + path.AltitudeRange.Maximum;
+            _lookAtRequested = true;
             _updateInGeNeeded = true;
         }
 
@@ -185,6 +191,13 @@ namespace TorteDex.Gis.GoogleEarth
 
         private void UpdateInGoogleEarthStationaryCamera()
         {
+            if (_lookAtRequested)
+            {
+                _kmlLookAt.set(_lookAtLatitude, _lookAtLongitude, _altitude, _gePlugin.ALTITUDE_ABSOLUTE, 0, 0, _range);
+                _gePlugin.getView().setAbstractView(_kmlLookAt);
+                _updateInGeNeeded = false;
+                return;
+            }
             if (Orientation != null)
             {
                 _kmlCamera.setHeading(Orientation.AsYpr.YawInDegs);

@@ -21,8 +21,8 @@ namespace TorteDex.Gis.GoogleEarth
         public Range AltitudeRange { get; private set; }
 
         /// <summary>
-        /// Sends a batch every 1000 records holding every 100th point. Points read after the last
-        /// batch boundary are never sent.
+        /// Sends a batch every 1000 records holding every 100th point, each batch starting at the
+        /// point the one before it ended with; the points left after the loop go as a last batch.
         /// </summary>
         public void LoadIntoGoogleEarth(IEnumerable<Vector3> locationPoints, int estimatedNumOfRecords)
         {
@@ -43,19 +43,13 @@ namespace TorteDex.Gis.GoogleEarth
                 double percent = currentRecord * 100.0 / estimatedNumOfRecords;
                 LongOperationPercentStatus = percent > 100 ? 100 : percent;
 
-                // Example: at record 2000 the batch holds records 1000, 1100 ... 1900, which is 10
+                // Example: at record 2000 the batch holds records 900, 1000 ... 1900, which is 11
                 // points.
                 if (currentRecord % 1000 == 0 && currentRecord != 0)
                 {
-                    MemoryStream kmlMemoryStream = new MemoryStream();
-                    KmlGenerator.GenerateKmlPath(pointsToPlot, kmlMemoryStream);
-                    kmlMemoryStream.Seek(0, SeekOrigin.Begin);
-                    StreamReader kmlStreamReader = new StreamReader(kmlMemoryStream);
-                    string asString = kmlStreamReader.ReadToEnd();
-                    pointsToPlot.Clear();
-                    // Invoke blocks this thread until the UI thread has loaded the path, so the
-                    // plugin is only touched from the thread that created it.
-                    InvokableControl.Invoke(new Action<string>(GeMap.LoadPath), new object[] { asString });
+                    LoadPointsIntoGoogleEarth(pointsToPlot);
+                    // The last point sent starts the next batch, so the batches join.
+                    pointsToPlot.RemoveRange(0, pointsToPlot.Count - 1);
                 }
 
                 if (currentRecord % 100 == 0)
@@ -94,6 +88,10 @@ namespace TorteDex.Gis.GoogleEarth
                 }
                 currentRecord++;
             }
+            if (pointsToPlot.Count > 0)
+            {
+                LoadPointsIntoGoogleEarth(pointsToPlot);
+            }
             LatitudeRange = new Range(southMin, northMax);
             LongitudeRange = new Range(westMin, eastMax);
             AltitudeRange = new Range(altitudeMin, altitudeMax);
@@ -117,13 +115,9 @@ namespace TorteDex.Gis.GoogleEarth
             double altitudeMax = double.NaN;
             double altitudeMin = double.NaN;
             IEnumerator<Vector3> iterator = locationPoints.GetEnumerator();
-            int currentRecord = 1;
+            int currentRecord = 0;
             List<Vector3> pointsToPlot = new List<Vector3>();
-            // The first point is plotted but left out of the extents, because the loop below
-            // starts at the second point.
-            iterator.MoveNext();
-            pointsToPlot.Add(iterator.Current);
-            Vector3 last = iterator.Current;
+            Vector3 last = null;
             while (iterator.MoveNext())
             {
                 last = iterator.Current;
@@ -168,18 +162,23 @@ namespace TorteDex.Gis.GoogleEarth
             // Added even when it matches the last sampled point, so the path always ends at the
             // final record.
             pointsToPlot.Add(last);
+            LoadPointsIntoGoogleEarth(pointsToPlot);
 
+            LatitudeRange = new Range(southMin, northMax);
+            LongitudeRange = new Range(westMin, eastMax);
+            AltitudeRange = new Range(altitudeMin, altitudeMax);
+        }
+
+        private void LoadPointsIntoGoogleEarth(List<Vector3> pointsToPlot)
+        {
             MemoryStream kmlMemoryStream = new MemoryStream();
             KmlGenerator.GenerateKmlPath(pointsToPlot, kmlMemoryStream);
             kmlMemoryStream.Seek(0, SeekOrigin.Begin);
             StreamReader kmlStreamReader = new StreamReader(kmlMemoryStream);
             string asString = kmlStreamReader.ReadToEnd();
-            pointsToPlot.Clear();
+            // Invoke blocks this thread until the UI thread has loaded the path, so the
+            // plugin is only touched from the thread that created it.
             InvokableControl.Invoke(new Action<string>(GeMap.LoadPath), new object[] { asString });
-
-            LatitudeRange = new Range(southMin, northMax);
-            LongitudeRange = new Range(westMin, eastMax);
-            AltitudeRange = new Range(altitudeMin, altitudeMax);
         }
     }
 }

@@ -13,6 +13,7 @@ namespace TorteDex.Gis.GoogleEarth
         /// timer ticks there.
         /// </summary>
         private readonly EnhancedObservableCollection<IModel> _models = new EnhancedObservableCollection<IModel>(true, false);
+        private readonly EnhancedObservableCollection<Actor> _actors = new EnhancedObservableCollection<Actor>(true, false);
         private string _name = "Map";
         private readonly List<IGeElement> _geElements = new List<IGeElement>();
         private readonly Dictionary<Layer, string> _mapVnLayerToGeLayer = new Dictionary<Layer, string>(); 
@@ -37,6 +38,11 @@ namespace TorteDex.Gis.GoogleEarth
         public IObservableCollection<IModel> Models
         {
             get { return _models; }
+        }
+
+        public IObservableCollection<Actor> Actors
+        {
+            get { return _actors; }
         }
 
         public string Name
@@ -85,6 +91,48 @@ namespace TorteDex.Gis.GoogleEarth
 
         protected virtual void BeforePropertyChangedName(string value)
         {
+        }
+
+        public void AddModel(IModel model)
+        {
+            _uiView.AddModel(model);
+            _models.Add(model);
+            _geElements.Add((IGeElement)model);
+        }
+
+        public void AddPath(IPath path)
+        {
+            _uiView.AddPath(path);
+        }
+
+        public void AddActor(Actor newActor)
+        {
+            _actors.Add(newActor);
+        }
+
+        public void RemoveActor(Actor actorToRemove)
+        {
+            _actors.Remove(actorToRemove);
+        }
+
+        public void LoadPath(string kmlPath)
+        {
+            _uiView.LoadPath(kmlPath);
+        }
+
+        public void LoadLookAt(string kmlLookAt)
+        {
+            _uiView.LoadLookAt(kmlLookAt);
+        }
+
+        public object LoadModel(string modelUrl)
+        {
+            return _uiView.LoadModel(modelUrl);
+        }
+
+        public void UpdateModelLocation(object modelObject, double latitude, double longitude, double altitude)
+        {
+            _uiView.UpdateModelLocation(modelObject, latitude, longitude, altitude);
         }
 
         public Layer[] GetSupportedLayers()

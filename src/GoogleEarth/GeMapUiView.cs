@@ -74,6 +74,23 @@ namespace TorteDex.Gis.GoogleEarth
             downerizedObject.LoadIntoGoogleEarth(this, this);
         }
 
+        /// <summary>
+        /// Parses the path KML and appends it to the plug-in's features.
+        /// </summary>
+        public void LoadPath(string kml)
+        {
+            GePlugin.getFeatures().appendChild(GePlugin.parseKml(kml));
+        }
+
+        /// <summary>
+        /// Parses the KML and makes its document's LookAt the plug-in's view.
+        /// </summary>
+        public void LoadLookAt(string kml)
+        {
+            KmlDocumentCoClass document = (KmlDocumentCoClass)GePlugin.parseKml(kml);
+            GePlugin.getView().setAbstractView(document.getAbstractView());
+        }
+
         public GEViewCoClass GetGeView()
         {
             return _webBrowser.Document.InvokeScript("getGoogleEarthView") as GEViewCoClass;
@@ -155,6 +172,7 @@ namespace TorteDex.Gis.GoogleEarth
             // The callback runs synchronously from script, so the owner's setup finishes before
             // control returns to the page.
             GePlugin = (GEPlugin.IGEPlugin)gePluginInstance;
+            IsMapLoaded = true;
             if (_googleEarthLoadedCallback != null)
             {
                 _googleEarthLoadedCallback();
