@@ -54,5 +54,19 @@ namespace TorteDex.Gis.Tests
             TestMap.LetTimerTick();
             Assert.Equal(1, Assert.IsType<KmlCameraCoClass>(_plugin.getView().getAbstractView()).Latitude);
         }
+
+        [Fact]
+        public void MainCamera_ReplacedCameraNoLongerDrivesTheView()
+        {
+            GeCamera second = new GeCamera();
+            _map.MainCamera = second;
+            second.Location = Location.CreateFromLla(1, 2, 3);
+            TestMap.LetTimerTick();
+
+            _camera.Location = Location.CreateFromLla(4, 5, 6);
+            TestMap.LetTimerTick();
+
+            Assert.Equal(1, Assert.IsType<KmlCameraCoClass>(_plugin.getView().getAbstractView()).Latitude);
+        }
     }
 }

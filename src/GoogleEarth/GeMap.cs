@@ -71,6 +71,8 @@ namespace TorteDex.Gis.GoogleEarth
                 // Throws until GoogleEarthLoadedCallback has run, because loading the camera calls
                 // into the plugin.
                 EnsureGoogleEarthIsFullyLoaded();
+                // The camera it replaces, or the same one again, is no longer updated on each tick.
+                _geElements.Remove(_mainCamera);
                 _mainCamera = downerizedValue;
                 // The UI view is both the map access and the control used for Invoke.
                 _mainCamera.LoadIntoGoogleEarth(_uiView, _uiView);

@@ -103,8 +103,8 @@ namespace TorteDex.Gis.GoogleEarth
 
         public object LoadModel(string modelUrl)
         {
-            // Blocks until the script calls GeKmlModelLoaded. If that call has to reach this same
-            // thread, the wait never ends.
+            // Blocks until the script calls GeKmlModelLoaded, pumping messages meanwhile so that
+            // call can reach this same thread.
             GEPlugin.KmlModelCoClass retValue = InvokeAndWaitForScript("loadModel", new object[] { modelUrl }) as GEPlugin.KmlModelCoClass;
             return retValue;
         }
@@ -138,12 +138,14 @@ namespace TorteDex.Gis.GoogleEarth
             // the other public callbacks.
             _webBrowser.ObjectForScripting = this;
             var assembly = Assembly.GetExecutingAssembly();
-            var streamReader = new StreamReader(
+            using (var streamReader = new StreamReader(
                 assembly.GetManifestResourceStream(
-                    "TorteDex.Gis.GoogleEarth.GePage.htm"));
-            // The page comes from an embedded resource; renaming the file or namespace breaks this
-            // lookup.
-            _webBrowser.DocumentText = streamReader.ReadToEnd();
+                    "TorteDex.Gis.GoogleEarth.GePage.htm")))
+            {
+                // The page comes from an embedded resource; renaming the file or namespace breaks this
+                // lookup.
+                _webBrowser.DocumentText = streamReader.ReadToEnd();
+            }
         }
 
         /// <summary>
@@ -191,7 +193,10 @@ namespace TorteDex.Gis.GoogleEarth
             // Reset before invoking so an earlier Set cannot release this wait early.
             _waitForScriptToFinish.Reset();
             InvokeScript(function, objects);
-            _waitForScriptToFinish.WaitOne();
+            while (!_waitForScriptToFinish.WaitOne(10))
+            {
+                Application.DoEvents();
+            }
             return _scriptAsyncReturnObjectId;
         }
 
