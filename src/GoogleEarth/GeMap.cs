@@ -62,8 +62,8 @@ namespace TorteDex.Gis.GoogleEarth
             set
             {
                 // Only a GeCamera can talk to the plugin, so any other ICamera is rejected.
-                GeCamera downerizedValue = value as GeCamera;
-                if (downerizedValue == null)
+                GeCamera geCamera = value as GeCamera;
+                if (geCamera == null)
                 {
                     throw new ArgumentException("Require a GeCamera.");
                 }
@@ -73,7 +73,7 @@ namespace TorteDex.Gis.GoogleEarth
                 EnsureGoogleEarthIsFullyLoaded();
                 // The camera it replaces, or the same one again, is no longer updated on each tick.
                 _geElements.Remove(_mainCamera);
-                _mainCamera = downerizedValue;
+                _mainCamera = geCamera;
                 // The UI view is both the map access and the control used for Invoke.
                 _mainCamera.LoadIntoGoogleEarth(_uiView, _uiView);
                 _geElements.Add(_mainCamera);

@@ -50,28 +50,28 @@ namespace TorteDex.Gis.GoogleEarth
 
         public void AddModel(IModel model)
         {
-            GeModel downerizedObject = model as GeModel;
-            if (downerizedObject == null)
+            GeModel geModel = model as GeModel;
+            if (geModel == null)
             {
                 throw new ArgumentException("Can only process objects of type GeModel.");
             }
 
             // Load this model into the base Google Earth.
-            downerizedObject.LoadIntoGoogleEarth(this, this);
+            geModel.LoadIntoGoogleEarth(this, this);
             // Only models are tracked here; paths are loaded but not kept.
-            _geElements.Add(downerizedObject);
+            _geElements.Add(geModel);
         }
 
         public void AddPath(IPath path)
         {
-            GeBaseElement downerizedObject = path as GeBaseElement;
-            if (downerizedObject == null)
+            GeBaseElement geElement = path as GeBaseElement;
+            if (geElement == null)
             {
                 throw new ArgumentException("Can only process objects of type GePath.");
             }
 
             // Load this model into the base Google Earth.
-            downerizedObject.LoadIntoGoogleEarth(this, this);
+            geElement.LoadIntoGoogleEarth(this, this);
         }
 
         /// <summary>
