@@ -29,8 +29,6 @@ namespace TorteDex.Gis.GoogleEarth
         private object _scriptAsyncReturnObjectId;
         private readonly Action _googleEarthLoadedCallback;
         private readonly List<IGeElement> _geElements = new List<IGeElement>();
-        private bool temp;
-        private IKmlObject obj2;
 
         public GEPlugin.IGEPlugin GePlugin { get; private set; }
 
@@ -105,8 +103,7 @@ namespace TorteDex.Gis.GoogleEarth
         {
             // Blocks until the script calls GeKmlModelLoaded, pumping messages meanwhile so that
             // call can reach this same thread.
-            GEPlugin.KmlModelCoClass retValue = InvokeAndWaitForScript("loadModel", new object[] { modelUrl }) as GEPlugin.KmlModelCoClass;
-            return retValue;
+            return InvokeAndWaitForScript("loadModel", new object[] { modelUrl }) as GEPlugin.KmlModelCoClass;
         }
 
         public void SetModelLocationAndAttitude(object kmlModel, Location location, Attitude orientation)
