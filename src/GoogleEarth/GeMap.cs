@@ -16,7 +16,7 @@ namespace TorteDex.Gis.GoogleEarth
         private readonly EnhancedObservableCollection<Actor> _actors = new EnhancedObservableCollection<Actor>(true, false);
         private string _name = "Map";
         private readonly List<IGeElement> _geElements = new List<IGeElement>();
-        private readonly Dictionary<Layer, string> _mapVnLayerToGeLayer = new Dictionary<Layer, string>(); 
+        private readonly Dictionary<Layer, string> _mapLayerToGeLayer = new Dictionary<Layer, string>(); 
         private readonly Timer _updateTimer = new Timer();
 
         // A browser window will contain all of the objects displayed in the map,
@@ -139,19 +139,19 @@ namespace TorteDex.Gis.GoogleEarth
 
         public Layer[] GetSupportedLayers()
         {
-            return _mapVnLayerToGeLayer.Keys.ToArray();
+            return _mapLayerToGeLayer.Keys.ToArray();
         }
 
         public bool IsLayerVisible( Layer layer )
         {
             // Throws KeyNotFoundException for layers not from GetSupportedLayers, and a null
             // reference before the plugin loads.
-            return _uiView.GePlugin.getLayerRoot().getLayerById(_mapVnLayerToGeLayer[layer]).getVisibility() == 1;
+            return _uiView.GePlugin.getLayerRoot().getLayerById(_mapLayerToGeLayer[layer]).getVisibility() == 1;
         }
 
         public void ToggleLayerVisibility( Layer layer, bool isVisible )
         {
-            _uiView.GePlugin.getLayerRoot().getLayerById(_mapVnLayerToGeLayer[layer]).setVisibility(isVisible ? 1 : 0);
+            _uiView.GePlugin.getLayerRoot().getLayerById(_mapLayerToGeLayer[layer]).setVisibility(isVisible ? 1 : 0);
         }
 
         /// <summary>
@@ -170,16 +170,16 @@ namespace TorteDex.Gis.GoogleEarth
             _uiView.GePlugin.getNavigationControl().setVisibility(_uiView.GePlugin.VISIBILITY_AUTO);
 
             // Build up a layer collection that can be showed by the user.
-            _mapVnLayerToGeLayer.Add(new Layer("Roads"), _uiView.GePlugin.LAYER_ROADS);
+            _mapLayerToGeLayer.Add(new Layer("Roads"), _uiView.GePlugin.LAYER_ROADS);
             _uiView.GePlugin.getLayerRoot().enableLayerById(_uiView.GePlugin.LAYER_ROADS, 1);
 
-            _mapVnLayerToGeLayer.Add(new Layer("Buildings"), _uiView.GePlugin.LAYER_BUILDINGS);
+            _mapLayerToGeLayer.Add(new Layer("Buildings"), _uiView.GePlugin.LAYER_BUILDINGS);
             _uiView.GePlugin.getLayerRoot().enableLayerById(_uiView.GePlugin.LAYER_BUILDINGS, 1);
 
-            _mapVnLayerToGeLayer.Add(new Layer("Terrain"), _uiView.GePlugin.LAYER_TERRAIN);
+            _mapLayerToGeLayer.Add(new Layer("Terrain"), _uiView.GePlugin.LAYER_TERRAIN);
             _uiView.GePlugin.getLayerRoot().enableLayerById(_uiView.GePlugin.LAYER_TERRAIN, 1);
 
-            _mapVnLayerToGeLayer.Add(new Layer("Trees"), _uiView.GePlugin.LAYER_TREES);
+            _mapLayerToGeLayer.Add(new Layer("Trees"), _uiView.GePlugin.LAYER_TREES);
             _uiView.GePlugin.getLayerRoot().enableLayerById(_uiView.GePlugin.LAYER_TREES, 1);
 
             // Started last so ticks never reach elements before the plugin is set up.
